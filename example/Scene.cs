@@ -16,8 +16,6 @@ public class Scene
     int frames;
     int fixedSteps;
 
-    GameObject[] Objects => new[] { player, mainPanel, inventoryPanel, selectorCanva, textBox };
-
     public Scene()
     {
         player.AddComponent<Rigidbody2D>();
@@ -43,13 +41,8 @@ public class Scene
         inspectManager.textInTextBox = textBox.AddComponent<Text>();
         animationsManagement.mainPanel = mainPanel.AddComponent<CanvasGroup>();
 
-        foreach (string message in new[] { "Awake", "Start" })
-        {
-            foreach (GameObject gameObject in Objects)
-            {
-                gameObject.SendMessage(message);
-            }
-        }
+        SendToAll("Awake");
+        SendToAll("Start");
     }
 
     /// <summary>Runs one typed line; a line it does not know throws a FormatException.</summary>
@@ -90,12 +83,17 @@ public class Scene
         while ((fixedSteps + 1) * (double)Time.fixedDeltaTime <= frames / 60.0)
         {
             fixedSteps++;
-            foreach (GameObject gameObject in Objects)
-            {
-                gameObject.SendMessage("FixedUpdate");
-            }
+            SendToAll("FixedUpdate");
         }
         MonoBehaviour.StepCoroutines();
+    }
+
+    void SendToAll(string message)
+    {
+        foreach (GameObject gameObject in new[] { player, mainPanel, inventoryPanel, selectorCanva, textBox })
+        {
+            gameObject.SendMessage(message);
+        }
     }
 
     /// <summary>What the player would see.</summary>
