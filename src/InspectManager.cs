@@ -30,7 +30,7 @@ public class InspectManager : MonoBehaviour
     void OnInspect()
     {
         // Action code 0 means no menu, shop or inspection is active; code 4 means only an
-        // inspection is open, so the same input closes it.
+        // inspection is open, so the same input closes it, even once the player has left the object.
         if (interactObject != "Nothing" && playerMovement.ActionCode() == 0)
         {
             if (InteractablesDict.ContainsKey(interactObject))
@@ -44,7 +44,7 @@ public class InspectManager : MonoBehaviour
                 DoInteraction("oops");
             }
         }
-        else if (interactObject != "Nothing" && playerMovement.ActionCode() == 4)
+        else if (playerMovement.ActionCode() == 4)
         {
             UndoInteraction();
         }
@@ -53,6 +53,8 @@ public class InspectManager : MonoBehaviour
     void DoInteraction(string subjectObject)
     {
         isInspecting = true;
+        // Movement input is ignored while inspecting, so the last direction must not carry on.
+        playerMovement.StopWalking();
         OpenDialogueBox(InteractablesDict[subjectObject]);
     }
 

@@ -150,7 +150,7 @@ public class PlayerMovement : MonoBehaviour
         return codeReturned;
     }
 
-    void StopWalking()
+    public void StopWalking()
     {
         movement.x = 0;
         movement.y = 0;

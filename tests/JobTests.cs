@@ -98,16 +98,17 @@ public class JobTests
     [Fact]
     public void InspectShowsDescriptionOopsAndNothingAfterExit()
     {
-        Run("enter Interaction Barrel", "Inspect");
+        Run("Movements 1 0", "wait 0.5", "enter Interaction Barrel", "Inspect");
         Assert.True(scene.textBox.activeSelf);
         Assert.Equal("An old barrel. It smells of apples.", Text);
         Assert.Equal(4, ActionCode);
+        float x = Position.x;
         Run("Movements 1 0", "wait 0.5", "Menus");
         Assert.False(IsWalking);
-        Assert.Equal(0, Position.x);
+        Assert.Equal(x, Position.x);
         Assert.False(scene.inventoryPanel.activeSelf);
 
-        Run("Inspect");
+        Run("exit Interaction Barrel", "Inspect");
         Assert.False(scene.textBox.activeSelf);
         Assert.Equal("U cant see this haha", Text);
 
