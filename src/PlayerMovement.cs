@@ -1,11 +1,11 @@
 using UnityEngine;
 using UnityEngine.InputSystem;
 
+/// <summary>
+/// Handles walking, the inventory selector and shop or interaction triggers.
+/// </summary>
 public class PlayerMovement : MonoBehaviour
 {
-    /// <summary>
-    /// Handles walking, the inventory selector and shop or interaction triggers.
-    /// </summary>
     private Vector2 movement;
     private Vector2 selectorMovements;
     private Rigidbody2D playerRigidBody;
